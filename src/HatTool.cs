@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class HatTool : MonoBehaviour
+{
+    public void Hat()
+    {
+        GameManager.Instance.PayWithCoins("Hat");
+    }
+}

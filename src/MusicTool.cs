@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class MusicTool : MonoBehaviour
+{
+    public void Music()
+    {
+        GameManager.Instance.PayWithCoins("Music");
+    }
+}
