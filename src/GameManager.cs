@@ -95,6 +95,7 @@ public class GameManager : MonoBehaviour
                 TextEggClicks.text = saveData.eggClicks.ToString("#,#");
                 TextEggCoins.text = saveData.score.ToString("#,#");
                 Egg.GetComponent<CrackManager>().ShowCracks(saveData.eggClicks, true);
+                ShowPolicy();
             }
         }
         else  //Si ya se ha jugado antes

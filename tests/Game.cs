@@ -17,7 +17,7 @@ public static class Game
         return Path.Combine(Path.GetTempPath(), "crackegg-tests", Guid.NewGuid().ToString("N"));
     }
 
-    public static string Launch(string data, string scene = "MainMenu")
+    public static string Launch(string data, string scene = "MainMenu", bool adsEnabled = true)
     {
         ToolManager.timeTool = ToolManager.hammerTool = ToolManager.musicTool = ToolManager.toolActive = ToolManager.helpClick = false;
         ToolManager.tool = "";
@@ -27,7 +27,7 @@ public static class Game
         GlobalInfo.AudioON = true;
         GlobalInfo.shakeEnabled = false;
         com.brirevio.stubs.BrirevioSDK.paymentsAccepted = false;
-        com.brirevio.stubs.BrirevioSDK.adsEnabled = true;
+        com.brirevio.stubs.BrirevioSDK.adsEnabled = adsEnabled;
         return Capture(() => Program.Start(data, scene));
     }
 

@@ -24,6 +24,7 @@ namespace UnityEngine
         static readonly List<Routine> routines = new List<Routine>();
 
         public static bool hasQuit { get; private set; }
+        static bool paused;
 
         internal static void Wake(GameObject gameObject)
         {
@@ -137,14 +138,19 @@ namespace UnityEngine
                 Destroy(gameObject);
             }
             UnityEngine.SceneManagement.SceneManager.pending = null;
-            hasQuit = false;
+            hasQuit = paused = false;
         }
 
         /// <summary>
         /// One frame: a pending scene load, then Start where it is due, Update, and the coroutines.
+        /// A paused application has no frames.
         /// </summary>
         public static void Frame(float deltaTime)
         {
+            if (paused)
+            {
+                return;
+            }
             UnityEngine.SceneManagement.SceneManager.LoadPending();
             Time.deltaTime = deltaTime;
             Time.time += deltaTime;
@@ -184,6 +190,7 @@ namespace UnityEngine
         /// </summary>
         public static void Pause(bool pause)
         {
+            paused = pause;
             foreach (Component component in components.Where(c => c.gameObject.activeInHierarchy).ToArray())
             {
                 Send(component, "OnApplicationPause", pause);
