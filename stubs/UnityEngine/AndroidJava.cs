@@ -32,7 +32,6 @@ namespace UnityEngine
 
         internal static object Invoke(Type type, object target, string methodName, object[] args)
         {
-            args = args ?? new object[] { null };
             MethodInfo method = type.GetMethods().FirstOrDefault(m => m.Name == methodName && m.GetParameters().Length == args.Length && m.IsStatic == (target == null));
             if (method == null)
             {
