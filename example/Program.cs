@@ -1,6 +1,7 @@
 // The host's part: starts the game on a scene and plays the frames, taking a player's input from
 // standard input, one command a line.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using UnityEngine;
@@ -18,9 +19,15 @@ public static class Program
     /// </summary>
     public static void Main(string[] args)
     {
-        int named = Array.IndexOf(args, "--data");
-        string data = named >= 0 ? args[named + 1] : Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".crackegg");
-        string scene = args.Length > (named >= 0 ? 2 : 0) ? args[args.Length - 1] : "MainMenu";
+        List<string> words = new List<string>(args);
+        int named = words.IndexOf("--data");
+        string data = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".crackegg");
+        if (named >= 0)
+        {
+            data = words[named + 1];
+            words.RemoveRange(named, 2);
+        }
+        string scene = words.Count > 0 ? words[0] : "MainMenu";
         Start(data, scene);
         Console.WriteLine(usage);
         string line;

@@ -155,7 +155,7 @@ namespace UnityEngine
             Time.deltaTime = deltaTime;
             Time.time += deltaTime;
             Behaviour[] running = components.OfType<Behaviour>().ToArray();
-            foreach (Behaviour behaviour in running.Where(Runs))
+            foreach (Behaviour behaviour in running)
             {
                 if (!behaviour.started && Runs(behaviour))
                 {
