@@ -172,7 +172,7 @@ namespace UnityEngine
             }
             foreach (Routine routine in routines.ToArray())
             {
-                if (routines.Contains(routine) && routine.owner.gameObject.activeInHierarchy && Time.time >= routine.resumeAt - 0.0001f && !Advance(routine))
+                if (routine.owner.gameObject.activeInHierarchy && Time.time >= routine.resumeAt - 0.0001f && !Advance(routine))
                 {
                     routines.Remove(routine);
                 }
@@ -191,7 +191,7 @@ namespace UnityEngine
         public static void Pause(bool pause)
         {
             paused = pause;
-            foreach (Component component in components.Where(c => c.gameObject.activeInHierarchy).ToArray())
+            foreach (Component component in Object.FindObjectsOfType<Component>())
             {
                 Send(component, "OnApplicationPause", pause);
             }
@@ -199,7 +199,7 @@ namespace UnityEngine
 
         internal static void Quit()
         {
-            foreach (Component component in components.Where(c => c.gameObject.activeInHierarchy).ToArray())
+            foreach (Component component in Object.FindObjectsOfType<Component>())
             {
                 Send(component, "OnApplicationQuit");
             }
