@@ -42,7 +42,7 @@ public class Buttons : MonoBehaviour
         if (File.Exists(fileName))
         {
             PlayerInfo player = DataSaver.loadData<PlayerInfo>(configFileName);
-            GameObject.Find("TextToolsCoins").GetComponent<Text>().text = player.score.ToString("#,#") + "金币";
+            GameObject.Find("TextToolsCoins").GetComponent<Text>().text = player.score.ToString("#,0") + "金币";
 
             panel.GetComponent<Animator>().SetBool("On", true);
             if (GlobalInfo.AudioON)

@@ -87,8 +87,8 @@ public class ChangeEgg : MonoBehaviour
             // drops to 0.
             player.score = player.score - GlobalInfo.changeEggCost;
             DataSaver.saveData<PlayerInfo>(player, configFileName);
-            GameObject.Find("TextCoins").GetComponent<Text>().text = player.score.ToString("#,#");            
-            GameObject.Find("TextToolsCoins").GetComponent<Text>().text = player.score.ToString("#,#");
+            GameObject.Find("TextCoins").GetComponent<Text>().text = player.score.ToString("#,0");            
+            GameObject.Find("TextToolsCoins").GetComponent<Text>().text = player.score.ToString("#,0");
                 // The clip is set even when audio is off. Only playback depends on AudioON.
                 audioSource.clip = OKClip;
             if (GlobalInfo.AudioON)
@@ -154,8 +154,8 @@ public class ChangeEgg : MonoBehaviour
             player.score = player.score - 10000;
             DataSaver.saveData<PlayerInfo>(player, configFileName);
 
-            GameObject.Find("TextCoins").GetComponent<Text>().text = player.score.ToString("#,#");            
-            GameObject.Find("TextToolsCoins").GetComponent<Text>().text = player.score.ToString("#,#");
+            GameObject.Find("TextCoins").GetComponent<Text>().text = player.score.ToString("#,0");            
+            GameObject.Find("TextToolsCoins").GetComponent<Text>().text = player.score.ToString("#,0");
             audioSource.clip = OKClip; 
                 if (GlobalInfo.AudioON)
                 audioSource.Play();

@@ -24,6 +24,7 @@ public class EggControl : MonoBehaviour
 
     public float shakeAmt = 0;
     bool shaking;
+    Vector3 originalPos;
 
     public AudioSource AudioSound;
     public AudioClip ElectricityClip;
@@ -92,8 +93,8 @@ public class EggControl : MonoBehaviour
                 GameObject.Find("GameManager").GetComponent<GameManager>().ShowGoodJob();
             }
 
-            // Opens only when the count lands exactly on zero.
-            if (clicks == 0)
+            // Opens at zero or below, as ToolClick does.
+            if (clicks <= 0)
             {
                 Debug.Log("EGGAQUI");
                 OpenedEgg(loadedData, clicks);
@@ -257,14 +258,14 @@ public class EggControl : MonoBehaviour
     }
 
     /// <summary>
-    /// While shaking is set, Update jitters the egg. After 0.2 seconds the position captured at the
-    /// start is restored and shakeEnabled is set true again.
+    /// While shaking is set, Update jitters the egg. After 0.2 seconds the position captured when
+    /// the shake began is restored and shakeEnabled is set true again.
     /// </summary>
     IEnumerator ShakeNow()
     {
-        Vector3 originalPos = transform.position;
         if (shaking == false)
         {
+            originalPos = transform.position;
             GlobalInfo.shakeEnabled = false;
             shaking = true;
         }

@@ -105,7 +105,7 @@ public class GameManager : MonoBehaviour
                 PlayerInfo loadedData = DataSaver.loadData<PlayerInfo>(configFileName);
 
                 TextEggClicks.text = loadedData.eggClicks.ToString("#,#");
-                TextEggCoins.text = loadedData.score.ToString("#,#");
+                TextEggCoins.text = loadedData.score.ToString("#,0");
                 eggs = loadedData.eggType;
                 animalsNum = loadedData.eggAnimal;
                 Egg.GetComponent<CrackManager>().ShowCracks(loadedData.eggClicks, true);
@@ -173,7 +173,7 @@ public class GameManager : MonoBehaviour
                     // Lets taps reach the egg again once the panel closes.
                     Egg.GetComponent<BoxCollider2D>().enabled = true;
 
-                    TextEggCoins.text = loadedData.score.ToString("#,#");
+                    TextEggCoins.text = loadedData.score.ToString("#,0");
 
                     // The reduced score is saved before the tool is activated.
                     DataSaver.saveData<PlayerInfo>(loadedData, configFileName);
@@ -212,7 +212,7 @@ public class GameManager : MonoBehaviour
 
                     Egg.GetComponent<BoxCollider2D>().enabled = true;
 
-                    TextEggCoins.text = loadedData.score.ToString("#,#");
+                    TextEggCoins.text = loadedData.score.ToString("#,0");
                     DataSaver.saveData<PlayerInfo>(loadedData, configFileName);
 
                     if (GlobalInfo.AudioON == true)
@@ -247,7 +247,7 @@ public class GameManager : MonoBehaviour
 
                     Egg.GetComponent<BoxCollider2D>().enabled = true;
 
-                    TextEggCoins.text = loadedData.score.ToString("#,#");
+                    TextEggCoins.text = loadedData.score.ToString("#,0");
                     DataSaver.saveData<PlayerInfo>(loadedData, configFileName);
 
                     if (GlobalInfo.AudioON == true)
@@ -281,7 +281,7 @@ public class GameManager : MonoBehaviour
 
                     Egg.GetComponent<BoxCollider2D>().enabled = true;
 
-                    TextEggCoins.text = loadedData.score.ToString("#,#");
+                    TextEggCoins.text = loadedData.score.ToString("#,0");
                     DataSaver.saveData<PlayerInfo>(loadedData, configFileName);
 
                     if (GlobalInfo.AudioON == true)
@@ -317,7 +317,7 @@ public class GameManager : MonoBehaviour
 
                     Egg.GetComponent<BoxCollider2D>().enabled = true;
 
-                    TextEggCoins.text = loadedData.score.ToString("#,#");
+                    TextEggCoins.text = loadedData.score.ToString("#,0");
                     DataSaver.saveData<PlayerInfo>(loadedData, configFileName);
 
                     if (GlobalInfo.AudioON == true)

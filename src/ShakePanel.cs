@@ -10,6 +10,7 @@ public class ShakePanel : MonoBehaviour
     public static ShakePanel Instance;
 
     bool shaking;
+    Vector3 originalPos;
     public float shakeAmt = 0;
 
     private void Awake()
@@ -24,9 +25,9 @@ public class ShakePanel : MonoBehaviour
 
     IEnumerator ShakeNow()
     {
-        Vector3 originalPos = transform.position;
         if (shaking == false)
         {
+            originalPos = transform.position;
             GlobalInfo.shakeEnabled = false;
             shaking = true;
         }

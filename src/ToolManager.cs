@@ -101,7 +101,7 @@ public class ToolManager : MonoBehaviour
             return;
         }  
 
-        if(loadedData.eggClicks == 0)
+        if(loadedData.eggClicks <= 0)
         {   
             EggOpen();
         }
@@ -446,6 +446,7 @@ public class ToolManager : MonoBehaviour
         }
         else
         {
+            grass.SetActive(false);
             helpClick = true;
             helpTick = 9;
             loadedData = DataSaver.loadData<PlayerInfo>(configFileName);

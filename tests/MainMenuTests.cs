@@ -128,6 +128,8 @@ public class MainMenuTests
         Assert.Contains("[Audio] GameManager plays wrong", shown);
         Assert.Contains("AQUI", shown);
         Assert.Equal((999, ""), (Game.Save.score, Game.Save.tool));
+        Game.Play("wait 0.1", "press ButtonHat", "wait 0.3");
+        Assert.Equal(0, GameObject.Find("PanelTools").transform.position.x);
     }
 
     [Fact]
@@ -153,6 +155,9 @@ public class MainMenuTests
         Assert.True(Active("Grass"));
         Assert.False(Active("Fire"));
         Assert.False(Active("Clock"));
+        Relaunch(new PlayerInfo { eggClicks = 5, score = 200000 });
+        Game.Play("press ButtonFire", "wait 1.1");
+        Assert.Equal((1, 1), (Game.Save.eggsOpened, Game.Save.eggClicks));
     }
 
     [Theory]

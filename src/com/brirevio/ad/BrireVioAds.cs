@@ -62,11 +62,15 @@ namespace com.brirevio.ad
         }
 
         /// <summary>
-        /// Runs on every pause and resume; the Java calls below are made on every platform, unlike
-        /// init and the ad methods, which check for Android.
+        /// Runs on every pause and resume; like init and the ad methods, it calls Java only on
+        /// Android.
         /// </summary>
         private void OnApplicationPause(bool pauseStatus)
         {
+            if (Application.platform != RuntimePlatform.Android)
+            {
+                return;
+            }
             if (pauseStatus)
             {
                 // Uses the static instance rather than this, so it relies on getInstance having

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -242,7 +243,7 @@ namespace com.brirevio.sdk
         
         public void Init(IInitListener initListener)
         {
-            AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+            using (AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
             using (AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
             {
                 sdkObj.Call("init", activity, initListener);
@@ -357,9 +358,9 @@ namespace com.brirevio.sdk
         }
 
         /// <summary>
-        /// 8 is only the starting capacity; the queue grows as needed.
+        /// Safe to fill from Java's threads while Update drains it on the main thread.
         /// </summary>
-        private Queue<Action> queue = new Queue<Action>(8);
+        private ConcurrentQueue<Action> queue = new ConcurrentQueue<Action>();
 
         /// <summary>
         /// Schedules an action for the next Update drain on the main thread.
@@ -373,9 +374,9 @@ namespace com.brirevio.sdk
         {
             // Drains until empty, including actions queued while draining, so an action that
             // always queues another never lets the frame end.
-            while (queue.Count > 0)
+            while (queue.TryDequeue(out Action action))
             {
-                queue.Dequeue()();
+                action();
             }
         }
     }
