@@ -87,16 +87,16 @@ namespace com.brirevio.ad
         private void onPause()
         {
             Debug.Log("onpause");
-            using (var helperClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+            using (var unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
             {
-                using (var unityActivity = helperClass.GetStatic<AndroidJavaObject>("currentActivity"))
+                using (var unityActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
                 {
-                    using (var helperClass2 = new AndroidJavaClass("com.brirevio.ad.ADManager"))
+                    using (var adManagerClass = new AndroidJavaClass("com.brirevio.ad.ADManager"))
                     {
-                        using (var helperObject2 = helperClass2.CallStatic<AndroidJavaObject>("getInstance"))
+                        using (var adManager = adManagerClass.CallStatic<AndroidJavaObject>("getInstance"))
                         {
 
-                            helperObject2.Call("onPause", unityActivity);
+                            adManager.Call("onPause", unityActivity);
                         }
                     }
 
@@ -108,16 +108,16 @@ namespace com.brirevio.ad
         private void onResume()
         {
             Debug.Log("onresume");
-            using (var helperClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+            using (var unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
             {
-                using (var unityActivity = helperClass.GetStatic<AndroidJavaObject>("currentActivity"))
+                using (var unityActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
                 {
-                    using (var helperClass2 = new AndroidJavaClass("com.brirevio.ad.ADManager"))
+                    using (var adManagerClass = new AndroidJavaClass("com.brirevio.ad.ADManager"))
                     {
-                        using (var helperObject2 = helperClass2.CallStatic<AndroidJavaObject>("getInstance"))
+                        using (var adManager = adManagerClass.CallStatic<AndroidJavaObject>("getInstance"))
                         {
 
-                            helperObject2.Call("onResume", unityActivity);
+                            adManager.Call("onResume", unityActivity);
                         }
                     }
 
@@ -136,16 +136,16 @@ namespace com.brirevio.ad
             if (Application.platform == RuntimePlatform.Android)
             {
 
-                using (var helperClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+                using (var unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
                 {
-                    using (var unityActivity = helperClass.GetStatic<AndroidJavaObject>("currentActivity"))
+                    using (var unityActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
                     {
-                        using (var helperClass2 = new AndroidJavaClass("com.brirevio.ad.ADManager"))
+                        using (var adManagerClass = new AndroidJavaClass("com.brirevio.ad.ADManager"))
                         {
-                            using (var helperObject2 = helperClass2.CallStatic<AndroidJavaObject>("getInstance"))
+                            using (var adManager = adManagerClass.CallStatic<AndroidJavaObject>("getInstance"))
                             {
                                 Debug.Log("Init");
-                                helperObject2.Call("initWithUnity", unityActivity);
+                                adManager.Call("initWithUnity", unityActivity);
                             }
                         }
 
@@ -163,24 +163,24 @@ namespace com.brirevio.ad
             SetListener(transform.name);
         }
 
-        private void SetListener(string m_gameObject)
+        private void SetListener(string objectName)
         {
             if (Application.platform == RuntimePlatform.Android)
             {
 
-                using (var helperClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+                using (var unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
                 {
-                    using (var unityActivity = helperClass.GetStatic<AndroidJavaObject>("currentActivity"))
+                    using (var unityActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
                     {
-                        using (var helperClass2 = new AndroidJavaClass("com.brirevio.ad.ADManager"))
+                        using (var adManagerClass = new AndroidJavaClass("com.brirevio.ad.ADManager"))
                         {
-                            using (var helperObject2 = helperClass2.CallStatic<AndroidJavaObject>("getInstance"))
+                            using (var adManager = adManagerClass.CallStatic<AndroidJavaObject>("getInstance"))
                             {
                                 Debug.Log("setListener");
                                 // The service is given only the object name and later sends
                                 // callbacks to it by that name, which is why the public callback
                                 // method names above must stay stable.
-                                helperObject2.Call("setListener", unityActivity, m_gameObject);
+                                adManager.Call("setListener", unityActivity, objectName);
                             }
                         }
 
@@ -198,16 +198,16 @@ namespace com.brirevio.ad
             if (Application.platform == RuntimePlatform.Android)
             {
 
-                using (var helperClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+                using (var unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
                 {
-                    using (var unityActivity = helperClass.GetStatic<AndroidJavaObject>("currentActivity"))
+                    using (var unityActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
                     {
-                        using (var helperClass2 = new AndroidJavaClass("com.brirevio.ad.ADManager"))
+                        using (var adManagerClass = new AndroidJavaClass("com.brirevio.ad.ADManager"))
                         {
-                            using (var helperObject2 = helperClass2.CallStatic<AndroidJavaObject>("getInstance"))
+                            using (var adManager = adManagerClass.CallStatic<AndroidJavaObject>("getInstance"))
                             {
                                 Debug.Log("load Video");
-                                helperObject2.Call("video", unityActivity);
+                                adManager.Call("video", unityActivity);
                             }
                         }
 
@@ -221,19 +221,19 @@ namespace com.brirevio.ad
             if (Application.platform == RuntimePlatform.Android)
             {
 
-                using (var helperClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+                using (var unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
                 {
-                    using (var unityActivity = helperClass.GetStatic<AndroidJavaObject>("currentActivity"))
+                    using (var unityActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
                     {
-                        using (var helperClass2 = new AndroidJavaClass("com.brirevio.ad.ADManager"))
+                        using (var adManagerClass = new AndroidJavaClass("com.brirevio.ad.ADManager"))
                         {
-                            using (var helperObject2 = helperClass2.CallStatic<AndroidJavaObject>("getInstance"))
+                            using (var adManager = adManagerClass.CallStatic<AndroidJavaObject>("getInstance"))
                             {
                                 Debug.Log("load Ins");
                                 // The Java method name differs from this wrapper's name; both must
                                 // match the service exactly, as a misspelt name fails only at run
                                 // time.
-                                helperObject2.Call("Insvideo", unityActivity);
+                                adManager.Call("Insvideo", unityActivity);
                             }
                         }
 
@@ -246,16 +246,16 @@ namespace com.brirevio.ad
             if (Application.platform == RuntimePlatform.Android)
             {
 
-                using (var helperClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+                using (var unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
                 {
-                    using (var unityActivity = helperClass.GetStatic<AndroidJavaObject>("currentActivity"))
+                    using (var unityActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
                     {
-                        using (var helperClass2 = new AndroidJavaClass("com.brirevio.ad.ADManager"))
+                        using (var adManagerClass = new AndroidJavaClass("com.brirevio.ad.ADManager"))
                         {
-                            using (var helperObject2 = helperClass2.CallStatic<AndroidJavaObject>("getInstance"))
+                            using (var adManager = adManagerClass.CallStatic<AndroidJavaObject>("getInstance"))
                             {
                                 Debug.Log("show Banner");
-                                helperObject2.Call("BannerAds", unityActivity);
+                                adManager.Call("BannerAds", unityActivity);
                             }
                         }
 
