@@ -45,8 +45,6 @@ public class CrackManager : MonoBehaviour
         // This is integer division, e.g. 499999 / 50000 = 9, giving index CracksCount - 11. Fewer
         // remaining taps pick sprites nearer the end, so Resources/Crack needs at least 11
         // sprites.
-        float op = clicks / 50000;
-
-        crack.sprite = cracks[CracksCount - ((int)op + 2)];
+        crack.sprite = cracks[CracksCount - (clicks / 50000 + 2)];
     }
 }

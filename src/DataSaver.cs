@@ -74,10 +74,7 @@ public class DataSaver
         string jsonData = System.Text.Encoding.ASCII.GetString(jsonByte);
 
         //Convert to Object
-        T returnValue = JsonUtility.FromJson<T>(jsonData);
-
-        //Return the value
-        return (T)System.Convert.ChangeType(returnValue, typeof(T));
+        return JsonUtility.FromJson<T>(jsonData);
     }
 
     // Returns true upon successful deletion

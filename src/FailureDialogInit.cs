@@ -29,8 +29,8 @@ public class FailureDialogInit : Dialog
         }
 
         // For example, level 3 shows "Level 3".
-        levelText.text = "Level " + (level).ToString();
-        scoreText.text = (score).ToString();
+        levelText.text = "Level " + level.ToString();
+        scoreText.text = score.ToString();
 
         base.Open();
     }
