@@ -114,10 +114,10 @@ public class ToolManager : MonoBehaviour
             // Stamped every frame so the time away after a pause or quit is measured from the last
             // frame the helper ran.
             loadedData.dateTrip = DateTime.Now.ToBinary().ToString();
-            TimeSpan order = dateLimit.Subtract(dateNow);
+            TimeSpan timeLeft = dateLimit.Subtract(dateNow);
             // Only hours, minutes and seconds are shown, enough for the longest helper (3 hours).
             // Example: dateLimit 10:30:00 and now 10:05:15 show 00:24:45.
-            time.text = order.Hours.ToString("00") + ":" + order.Minutes.ToString("00") + ":" + order.Seconds.ToString("00");
+            time.text = timeLeft.Hours.ToString("00") + ":" + timeLeft.Minutes.ToString("00") + ":" + timeLeft.Seconds.ToString("00");
 
 
             dateTrip = DateTime.FromBinary(Convert.ToInt64(loadedData.dateTrip));
@@ -133,7 +133,7 @@ public class ToolManager : MonoBehaviour
 
             // A TimeSpan's components share its sign, so this holds once less than one second
             // remains; 0.4 s left already ends the helper.
-            if (order.Hours <= 0 && order.Minutes <= 0 && order.Seconds <= 0)
+            if (timeLeft.Hours <= 0 && timeLeft.Minutes <= 0 && timeLeft.Seconds <= 0)
             {
                 GlobalInfo.forceClick = 1;
                 toolActive = false;
