@@ -32,7 +32,7 @@ public class DataSaver
         catch (System.Exception e)
         {
             // Write failures are only logged, and callers get no signal.
-            Debug.LogWarning("Failed To PlayerInfo Data to: " + tempPath.Replace("/", "\\"));
+            Debug.LogWarning("Failed To Save Data to: " + tempPath.Replace("/", "\\"));
             Debug.LogWarning("Error: " + e.Message);
         }
     }
