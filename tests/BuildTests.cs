@@ -50,7 +50,7 @@ public class BuildTests
         dialog.stars = 2;
         dialog.Open();
         Assert.All(module.stars, s => Assert.False(s.activeSelf));
-        Engine.Frame(0.02f);
+        Engine.Frame(Program.frameTime);
         Assert.Equal(new[] { true, true, false }, System.Array.ConvertAll(module.stars, s => s.activeSelf));
     }
 
@@ -73,7 +73,7 @@ public class BuildTests
         Engine.Reset();
         ClickButton clickButton = Make<Button>("Button").gameObject.AddComponent<ClickButton>();
         clickButton.buttonRoot = Make<Animator>("Root").gameObject;
-        Engine.Frame(0.02f);
+        Engine.Frame(Program.frameTime);
         string shown = Game.Capture(() => clickButton.GetComponent<Button>().onClick.Invoke());
         Assert.Contains("[Animator] Root: cross-fade to ButtonPressed", shown);
     }

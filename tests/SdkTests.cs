@@ -18,7 +18,7 @@ public class SdkTests
         com.brirevio.stubs.BrirevioSDK.paymentsAccepted = true;
         sdk.Pay("100golds", userId, new IPayListener(result => paid = result, message => { }));
         com.brirevio.stubs.BrirevioSDK.paymentsAccepted = false;
-        Engine.Frame(0.02f);
+        Engine.Frame(Program.frameTime);
         return paid;
     }
 
@@ -29,7 +29,7 @@ public class SdkTests
         string failure = null;
         sdk.Pay("100golds", "tester", new IPayListener(result => Assert.Fail("paid"), message => failure = message));
         Assert.Null(failure);
-        Engine.Frame(0.02f);
+        Engine.Frame(Program.frameTime);
         Assert.Contains("100golds", failure);
     }
 
@@ -44,7 +44,7 @@ public class SdkTests
         IConsumeListener listener = new IConsumeListener(() => consumed++, message => failure = message);
         sdk.ConsumePurchase(paid.productId, paid.cpOrderId, listener);
         sdk.ConsumePurchase(paid.productId, paid.cpOrderId, listener);
-        Engine.Frame(0.02f);
+        Engine.Frame(Program.frameTime);
         Assert.Equal(1, consumed);
         Assert.Contains(paid.cpOrderId, failure);
     }
@@ -57,12 +57,12 @@ public class SdkTests
         List<PurchaseInfo> owned = null;
         IQueryListener query = new IQueryListener(list => owned = list, message => Assert.Fail(message));
         sdk.QueryInventory("collector", query);
-        Engine.Frame(0.02f);
+        Engine.Frame(Program.frameTime);
         Assert.Equal(paid.cpOrderId, Assert.Single(owned).cpOrderId);
         bool consumed = false;
         sdk.ConsumePurchase(owned[0], new IConsumeListener(() => consumed = true, message => Assert.Fail(message)));
         sdk.QueryInventory("collector", query);
-        Engine.Frame(0.02f);
+        Engine.Frame(Program.frameTime);
         Assert.True(consumed);
         Assert.Empty(owned);
     }
